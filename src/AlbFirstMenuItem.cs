@@ -3,6 +3,31 @@ using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
 
+public class AlbFirstMenuItemStyle : InfosEnum
+{
+    public override EnumerationType GetEnumType()
+    {
+        return EnumerationType.Style;
+    }
+
+    public override string GetRefClassName()
+    {
+        return "AlbFirstMenuItem";
+    }
+
+    public override MenuType GetMenuType()
+    {
+        return MenuType.MenuItem;
+    }
+
+    public AlbFirstMenuItemStyle(string name, InfosType type, string desc) : base(name, type, desc, Template.Albatre)
+    {
+    }
+
+    public static AlbFirstMenuItemStyle minWidth = new AlbFirstMenuItemStyle("AlbFirstMenuItem_min_width", InfosType.Integer, "Largeur minimale du menu item");
+    public static AlbFirstMenuItemStyle bgImage = new AlbFirstMenuItemStyle("AlbFirstMenuItem_bg_image", InfosType.Image, "Image de fond du menu item");
+}
+
 public class AlbFirstMenuItemData : InfosEnum
 {
     public override EnumerationType GetEnumType()

@@ -72,7 +72,7 @@ public class AlbFullMenuItem : MonoBehaviour, IMenu<AlbFullMenuItemStyle, AlbFul
             GetComponentInChildren<Text>().color = CIconColor;
 
         Transform Logo = RectTr.Find("IconWrapper/Icon");
-        Logo.GetComponent<Image>().sprite = pStyle.GetSprite(AlbMenuItemStyle.Icon);
+        Logo.GetComponent<Image>().sprite = pStyle.GetSprite(AlbFullMenuItemStyle.Icon);
         if (CIconColor.r >= 0.0001 || CIconColor.g >= 0.0001 || CIconColor.b >= 0.0001 || CIconColor.a >= 0.0001)
             Logo.GetComponent<Image>().color = CIconColor;
 

@@ -1,5 +1,4 @@
 using DataUtils;
-using MenuUtils;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -27,8 +26,8 @@ public class AlbQRCodesViewer : MonoBehaviour {
 
     private void Init(string cardName, System.Collections.Generic.List<AlbQRCodeInfo> infos, Style pSyle, int selectedIndex) {
         Title.text = cardName;
-        QRCode.sprite = Utils.StringToQRCode(infos[0].qrcode_text, Color.white, Color.black, 512);
-        Description.text = infos[0].description;
+        QRCode.sprite = Utils.StringToQRCode(infos[selectedIndex].qrcode_text, Color.white, Color.black, 512);
+        Description.text = infos[selectedIndex].description;
         ContentText.SetText(LanguageManager.GetValue("AlbQRContent"));
         GetComponent<Button>().onClick.AddListener(delegate {
             Destroy(this.gameObject);

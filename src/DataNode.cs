@@ -1,0 +1,4 @@
+public class DataNode
+{
+    public string Name;
+}

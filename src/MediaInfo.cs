@@ -1,0 +1,5 @@
+public class MediaInfo
+{
+    public string credits;
+    public string LocalUrl;
+}
