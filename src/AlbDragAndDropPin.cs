@@ -132,6 +132,7 @@ public class AlbDragAndDropPin : MonoBehaviour, IDragHandler, IBeginDragHandler,
     public void Reset()
     {
         rectTr.anchoredPosition = startPos;
+        img.color = Color.white;
         Destroy(ObjOnMap);
     }
 

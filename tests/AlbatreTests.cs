@@ -92,6 +92,7 @@ public class AlbatreTests
         Assert.False(lOnMap.GetChild(0).gameObject.activeSelf);
 
         Scene.Pin.Reset();
+        Assert.Equal(1, Scene.Pin.GetComponent<Image>().color.a);
         Scene.DragPin(new(900, 300));
         Assert.NotSame(lOnMap.gameObject, Scene.PinOnMap());
         Scene.Pin.Activate = false;
