@@ -11,7 +11,7 @@ public class AlbQRCodesViewer : MonoBehaviour {
     public Image QRCode;
 
     public int currentIndex;
-    public static AlbQRCodesViewer CreateQRCodeView(string cardName, System.Collections.Generic.List<AlbQRCodeInfo> infos, Style pSyle, int selectedIndex = 0) {
+    public static AlbQRCodesViewer CreateQRCodeView(string cardName, System.Collections.Generic.List<AlbQRCodeInfo> infos, Style pStyle, int selectedIndex = 0) {
         GameObject QRCodeView = GameObject.Instantiate(Resources.Load<GameObject>("AlbQRCodesViewer"));
         QRCodeView.transform.SetParent(BaseApplication.GetInstance().MainCanvas.transform);
         RectTransform rect = QRCodeView.GetComponent<RectTransform>();
@@ -20,11 +20,11 @@ public class AlbQRCodesViewer : MonoBehaviour {
 
         AlbQRCodesViewer viewer = QRCodeView.GetComponent<AlbQRCodesViewer>();
  
-        viewer.Init(cardName, infos, pSyle, selectedIndex);
+        viewer.Init(cardName, infos, pStyle, selectedIndex);
         return viewer;
     }
 
-    private void Init(string cardName, System.Collections.Generic.List<AlbQRCodeInfo> infos, Style pSyle, int selectedIndex) {
+    private void Init(string cardName, System.Collections.Generic.List<AlbQRCodeInfo> infos, Style pStyle, int selectedIndex) {
         Title.text = cardName;
         QRCode.sprite = Utils.StringToQRCode(infos[selectedIndex].qrcode_text, Color.white, Color.black, 512);
         Description.text = infos[selectedIndex].description;
