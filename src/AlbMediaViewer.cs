@@ -61,16 +61,16 @@ public class AlbMediaViewer : MonoBehaviour
                     blured = blurtf.GetComponent<RawImage>();
                     hasblured = blured != null;
                 }
-                Transform blurnor = item.Find("RawImage");
-                if (blurnor != null)
+                Transform normaltf = item.Find("RawImage");
+                if (normaltf != null)
                 {
-                    normal = blurnor.GetComponent<RawImage>();
+                    normal = normaltf.GetComponent<RawImage>();
                     hasnormal = normal != null;
                 }
-                Transform blurcredit = item.Find("Credits");
-                if (blurcredit != null)
+                Transform credittf = item.Find("Credits");
+                if (credittf != null)
                 {
-                    credit = blurcredit.GetComponent<Text>();
+                    credit = credittf.GetComponent<Text>();
                     hascredit = credit != null;
                 }
 
