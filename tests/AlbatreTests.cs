@@ -13,7 +13,7 @@ using ZXing.QrCode;
 
 public class AlbatreTests
 {
-    static readonly Color Orange = new(1, 0.5f, 0, 1), Black = Color.black;
+    static readonly Color Orange = new(1, 0.5f, 0, 1);
     readonly List<Vector3> mPinSet = new();
     readonly Camera mCamera;
     readonly RectTransform mIcon;
@@ -45,9 +45,9 @@ public class AlbatreTests
     [Fact]
     public void MenuItem_ShowsLabelTintsTextAndIconTakesItemColour_OnCloseDestroys()
     {
-        GameObject lItem = Item("AlbMenuItem", new() { { "AlbMenuItem_icon_color", Orange }, { "AlbMenuItem_color", Black }, { "AlbMenuItem_icon", Scene.Blank } });
+        GameObject lItem = Item("AlbMenuItem", new() { { "AlbMenuItem_icon_color", Orange }, { "AlbMenuItem_color", Color.black }, { "AlbMenuItem_icon", Scene.Blank } });
         Text lText = lItem.GetComponentInChildren<Text>();
-        Assert.Equal(("Carte", Orange, Orange, Scene.Blank, Black), (lText.text, lText.color, Icon(lItem).color, Icon(lItem).sprite, lItem.GetComponent<Image>().color));
+        Assert.Equal(("Carte", Orange, Orange, Scene.Blank, Color.black), (lText.text, lText.color, Icon(lItem).color, Icon(lItem).sprite, lItem.GetComponent<Image>().color));
         CoroutineObject.GetInstance().StartCoroutine(lItem.GetComponent<AlbMenuItem>().OnClose());
         Assert.True(lItem == null);
     }
@@ -57,7 +57,7 @@ public class AlbatreTests
     {
         foreach (string lName in new[] { "AlbMenuItem", "AlbFullMenuItem" })
         {
-            GameObject lItem = Item(lName, new() { { "AlbMenuItem_color", Black }, { "AlbMenuItem_btn_background_color", Orange }, { "AlbFullMenuItem_icon", Scene.Blank } });
+            GameObject lItem = Item(lName, new() { { "AlbMenuItem_color", Color.black }, { "AlbMenuItem_btn_background_color", Orange }, { "AlbFullMenuItem_icon", Scene.Blank } });
             Assert.Equal((Color.white, Color.white, Orange), (lItem.GetComponentInChildren<Text>().color, Icon(lItem).color, lItem.GetComponent<Image>().color));
             Assert.Equal(lName == "AlbFullMenuItem", Icon(lItem).sprite == Scene.Blank);
         }
